@@ -1,0 +1,9 @@
+namespace FirmwareBatchTools
+{
+	internal class ElfFile
+	{
+		public ElfFile()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace FirmwareBatchTools
+{
+	internal class ElfSectionHeader : BinaryFieldAccess
+	{
+		public ElfSectionHeader()
+		{
+		}
+	}
+}
