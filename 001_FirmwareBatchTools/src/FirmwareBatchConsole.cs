@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using FirmwareBatchLib;
 
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -95,7 +94,7 @@ namespace FirmwareBatchTools
 
             // Order of arguments: Project Path, Task0, Task1, Task2...
             taskFailed = !taskManager.ProcessTasks(args, 1, 0);
-            Logger.Log(Logger.LogLevel.pinfo, "FirmwareBatchConsole.Main", taskManager.DisplayResult);
+            Logger.Log(Logger.LogLevel.INFO, "FirmwareBatchConsole.Main", taskManager.DisplayResult);
 
             if (taskFailed == false)
             {
@@ -109,9 +108,9 @@ namespace FirmwareBatchTools
 
         private static bool RegisterFileType(string appName, string appExecutable, string fileType)
         {
-            Logger.Log(Logger.LogLevel.offline, "RegisterFileType", "appName=\"" + appName + "\"");
-            Logger.Log(Logger.LogLevel.offline, "RegisterFileType", "appExecutable=\"" + appExecutable + "\"");
-            Logger.Log(Logger.LogLevel.offline, "RegisterFileType", "fileType=\"" + fileType + "\"");
+            Logger.Log(Logger.LogLevel.INFO, "RegisterFileType", "appName=\"" + appName + "\"");
+            Logger.Log(Logger.LogLevel.INFO, "RegisterFileType", "appExecutable=\"" + appExecutable + "\"");
+            Logger.Log(Logger.LogLevel.INFO, "RegisterFileType", "fileType=\"" + fileType + "\"");
             
             // Holds the name of the last registry step that was reached, so the error log shows
             // where the sequence stopped. Keys written before a failure are left in place.
@@ -163,12 +162,12 @@ namespace FirmwareBatchTools
                 // so icons and open actions refresh without a logoff.
                 SHChangeNotify(0x08000000, 0, IntPtr.Zero, IntPtr.Zero);
 
-                Logger.Log(Logger.LogLevel.offline, "RegisterFileType", "Successfully registered file type.");
+                Logger.Log(Logger.LogLevel.INFO, "RegisterFileType", "Successfully registered file type.");
             }
             catch (Exception e)
             {
-                Logger.Log(Logger.LogLevel.perror, "RegisterFileType", stage + ": " + e.Message);
-                Logger.Log(Logger.LogLevel.offline, "RegisterFileType", "Please press any key to continue...");
+                Logger.Log(Logger.LogLevel.ERROR, "RegisterFileType", stage + ": " + e.Message);
+                Logger.Log(Logger.LogLevel.INFO, "RegisterFileType", "Please press any key to continue...");
                 // Waits for a key in both the failure and success paths, so the output stays
                 // readable when the tool is started from a window that closes on exit.
                 Console.ReadKey();
@@ -176,7 +175,7 @@ namespace FirmwareBatchTools
                 return false;
             }
 
-            Logger.Log(Logger.LogLevel.offline, "RegisterFileType", "Please press any key to continue...");
+            Logger.Log(Logger.LogLevel.INFO, "RegisterFileType", "Please press any key to continue...");
             Console.ReadKey();
             return true;
 
