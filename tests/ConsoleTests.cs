@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Xml;
 using Xunit;
 
 namespace FirmwareBatchTools.Tests
@@ -48,6 +51,43 @@ namespace FirmwareBatchTools.Tests
         {
             string output;
             Assert.Equal(1, RunConsole(out output, arg == null ? new string[0] : new[] { arg }));
+        }
+    
+        /// <summary>
+        /// Runs registertype with the test folder as HOME (Mono keeps HKCU under ~/.mono/registry)
+        /// and the Shell32 stand-in on the library path.
+        /// </summary>
+        int RegisterType(string extension)
+        {
+            System.IO.File.WriteAllText(PathOf("app.exe"), "");
+            Dictionary<string, string> env = new Dictionary<string, string>();
+            env["HOME"] = dir;
+            env["LD_LIBRARY_PATH"] = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/Shell32"));
+            string output;
+            return RunConsole(out output, env, "command:registertype", "FwTools", PathOf("app.exe"), extension);
+        }
+
+        string RegistryValue(string key, string name)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(PathOf(".mono/registry/CurrentUser/" + key.ToLower() + "/values.xml"));
+            return doc.SelectSingleNode("/values/value[@name='" + name + "']").InnerText;
+        }
+
+        [Fact]
+        public void RegisterTypeWritesFileAssociation()
+        {
+            Assert.Equal(0, RegisterType(".fwp"));
+            Assert.Equal("FwTools", RegistryValue("Software/Classes/.fwp", ""));
+            Assert.Equal("\"" + PathOf("app.exe") + "\" %1", RegistryValue("Software/Classes/FwTools/shell/open/command", ""));
+            Assert.Equal("FwTools", RegistryValue("Software/Microsoft/Windows/CurrentVersion/Explorer/FileExts/.fwp/UserChoice", "Progid"));
+        }
+
+        [Fact]
+        public void RegisterTypeRefusesExtensionWithoutDot()
+        {
+            Assert.Equal(1, RegisterType("fwp"));
+            Assert.False(Directory.Exists(PathOf(".mono/registry")));
         }
     }
 }
