@@ -63,10 +63,8 @@ namespace FirmwareBatchTools
 	                // will output the first byte at position "startAddr"
 	                input.Seek((long)startAddr, SeekOrigin.Begin);
 					
-	                // The blob is always placed at address 0, even when reading starts at
-	                // startWindow. Window bytes are therefore rebased, for example a file read
-	                // from offset 0x100 begins at address 0.
-	                Blob currBlob = new Blob(0, inReader.ReadBytes((int)(endAddr-startAddr+1)));
+	                // The first file byte is address 0, so the bytes keep their place in the file.
+	                Blob currBlob = new Blob(startAddr, inReader.ReadBytes((int)(endAddr-startAddr+1)));
 					dest.AddBlob(currBlob);
 	                
 	                inReader.Close();

@@ -107,11 +107,20 @@ namespace FirmwareBatchTools
 							case RecordType.mData:
 								// set data offset (last 16bit) into current address
 								currBaseAddr = (currBaseAddr & 0xffff0000) | (uint)(hexLine[1] << 8 | hexLine[2]);
-	                            byte[] blobPayload = new byte[length];
-                                System.Buffer.BlockCopy(hexLine, 4, blobPayload, 0, length);
+								// Keep only the bytes inside the read window
+								ulong firstAddr = currBaseAddr;
+								ulong endAddr = currBaseAddr + length;
+								if (startWindowEnabled && firstAddr < startWindow)
+									firstAddr = startWindow;
+								if (endWindowEnabled && endAddr > endWindow + 1)
+									endAddr = endWindow + 1;
+								if (firstAddr >= endAddr)
+									break;
+	                            byte[] blobPayload = new byte[endAddr - firstAddr];
+                                System.Buffer.BlockCopy(hexLine, 4 + (int)(firstAddr - currBaseAddr), blobPayload, 0, blobPayload.Length);
                            	
 								// Create new blob with parsed payload
-	                            Blob inputData = new Blob(currBaseAddr, blobPayload);
+	                            Blob inputData = new Blob(firstAddr, blobPayload);
 	                            dest.AddBlob(inputData);
 								break;
 
@@ -241,7 +250,7 @@ namespace FirmwareBatchTools
 					foreach (Blob chunk in chunks)
 					{
 						// Stop at chunks behind the write window
-						if (endWindowEnabled && chunk.Addr > endWindow + 1)
+						if (endWindowEnabled && chunk.Addr > endWindow)
 							break;
 						
 						Blob outChunk = null;
@@ -270,6 +279,9 @@ namespace FirmwareBatchTools
 						
 						uint dataSize = outChunk.Length;
 						addr = outChunk.Addr;
+						// Cut off data behind the write window
+						if (endWindowEnabled && addr + dataSize > endWindow + 1)
+							dataSize = (uint)(endWindow + 1 - addr);
 						uint dataOffset = 0;
 
 						//output the hex-records to the image file

@@ -400,15 +400,11 @@ namespace FirmwareBatchTools
            // A well-formed expression alternates number and operator, so there is always one more
            // number than operators.
            if (numbers.Count != operands.Count + 1) throw new Exception("Malformatted input (\"" + input + "\") or something else went wrong! parsed numbers=" + numbers.Count + ", operands=" + operands.Count);
-           // Precedence comes from the order of these passes, not from position in the text. Each
-           // operator kind is fully reduced before the next one. So "10-2+3" does 2+3 first and
-           // gives 10-5 = 5, and "8/2*2" does 2*2 first and gives 8/4 = 2.
+           // Precedence comes from the order of these passes. Operators of one level are reduced
+           // together from left to right, so "10-2+3" gives 11 and "8/2*2" gives 8.
            CalcStep(numbers, operands, Operands.opPower);
-           CalcStep(numbers, operands, Operands.opTimes);
-           CalcStep(numbers, operands, Operands.opDiv);
-           CalcStep(numbers, operands, Operands.opMod);
-           CalcStep(numbers, operands, Operands.opPlus);
-           CalcStep(numbers, operands, Operands.opMinus);
+           CalcStep(numbers, operands, Operands.opTimes, Operands.opDiv, Operands.opMod);
+           CalcStep(numbers, operands, Operands.opPlus, Operands.opMinus);
            CalcStep(numbers, operands, Operands.opBinaryAnd);
            CalcStep(numbers, operands, Operands.opBinaryXor);
            CalcStep(numbers, operands, Operands.opBinaryOr);           
@@ -418,16 +414,17 @@ namespace FirmwareBatchTools
         }
 
         /// <summary>
-        /// Performs every occurrence of activeOperand in numbers/operands and leaves the other
+        /// Performs every occurrence of the active operands in numbers/operands and leaves the other
         /// operators in place. operands[i] sits between numbers[i] and numbers[i+1].
         /// </summary>
-        private void CalcStep(List<long> numbers, List<Operands> operands, Operands activeOperand)
+        private void CalcStep(List<long> numbers, List<Operands> operands, params Operands[] activeOperands)
         {
            for (int i = 0; i < operands.Count; ++i)
            {
-              if (operands.ElementAt(i) == activeOperand)
+              Operands activeOperand = operands.ElementAt(i);
+              if (activeOperands.Contains(activeOperand))
               {                 
-                 // Operators of one kind are merged left to right. Each merge replaces two numbers
+                 // Operators of one level are merged left to right. Each merge replaces two numbers
                  // and one operator with a single result at the same index.
                  long ergebnis = numbers.ElementAt(i);
                  long tempNumber = numbers.ElementAt(i + 1);

@@ -61,14 +61,23 @@ namespace FirmwareBatchTools
                 case TaskTypes.FileOutput:
                     t = new TaskFileOutput();
                     break;
+                case TaskTypes.AddBlob:
+                    t = new TaskAddBlob();
+                    break;
                 case TaskTypes.SerialNumbering:
                     t = new TaskSerialNumbering();
                     break;
                 case TaskTypes.RunExternal:
                     t = new TaskRunExternal();
                     break;
+                case TaskTypes.DefineVariable:
+                    t = new TaskDefineVariable();
+                    break;
                 case TaskTypes.WriteVariable:
                     t = new TaskWriteVariable();
+                    break;
+                case TaskTypes.CalculateCRC:
+                    t = new TaskCalculateCRC();
                     break;
                 default:
                     return null;

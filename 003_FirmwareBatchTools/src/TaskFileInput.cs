@@ -91,6 +91,7 @@ namespace FirmwareBatchTools
             // Both enable flags are copied even when false, so the file object never keeps a
             // window from its defaults.
             fileOb.EndWindowEnabled = memoryEndAddressEnabled;
+            int offset = 0;
             try
             {
                 // The expressions are resolved against the current variables, so values set by
@@ -99,6 +100,9 @@ namespace FirmwareBatchTools
                     fileOb.StartWindow = (UInt64)variables.Calculate(variables.InsertVariables(memoryStartAddress));
                 if (memoryEndAddressEnabled)
                     fileOb.EndWindow = (UInt64)variables.Calculate(variables.InsertVariables(memoryEndAddress));
+                // The cast to int truncates offsets beyond the 32-bit range.
+                if (inputOffsetEnabled)
+                    offset = (int)variables.Calculate(variables.InsertVariables(inputOffset));
             }
             catch (Exception e)
             {
@@ -113,10 +117,6 @@ namespace FirmwareBatchTools
             // Apply Input Offset
             if (inputOffsetEnabled)
             {
-                // This evaluation sits outside the try block, so a bad offset expression throws
-                // out of Run instead of returning FAILED; the cast to int also truncates values
-                // beyond the 32-bit range.
-                int offset = (int)variables.Calculate(variables.InsertVariables(inputOffset));
                 if (!bc.Shift(offset))
                 {
                     return RunResult.FAILED;

@@ -351,7 +351,6 @@ namespace FirmwareBatchTools
             variables.StoreString("SECOND", d.Second + "");
             variables.StoreString("RUN", run + "");
             variables.StoreString("SUCCESSRUNS", successRuns + "");
-            variables.StoreString("TASKS", taskList.Count + "");
 
             // Check if command line variables are enabled for this project
             if (projectFile.CommandLineVariables)
@@ -390,6 +389,7 @@ namespace FirmwareBatchTools
             Logger.Log(Logger.LogLevel.DEBUG, "TaskManager.ProcessTasks", "Creating Tasks");
             if (!CreateTasks())
                 return false;    // Problem creating the tasks
+            variables.StoreString("TASKS", taskList.Count + "");
 
             Logger.Log(Logger.LogLevel.INFO, "TaskManager.ProcessTasks", "Version is " + ProjectFile.VersionNumber);
 

@@ -75,24 +75,15 @@ namespace FirmwareBatchTools
                 p.WaitForExit();
                 Logger.Log(Logger.LogLevel.RAW, "TaskRunExternal.Run", output);
 
-                // Examine the output
-                if (successHasPriority && compareOutputForSuccess)
-                {
-                    // An empty compare string is contained in any output, so enabling a check with
-                    // no text always matches.
-                    if (output.Contains(variables.InsertVariables(sCompareOutputForSuccess)))
-                        return RunResult.SUCCESS;
-                }
-                else if (compareOutputForFailure)
-                {
-                    if (output.Contains(variables.InsertVariables(sCompareOutputForFailure)))
-                        return RunResult.FAILED;
-                }
-                else if (compareOutputForSuccess)
-                {
-                    if (output.Contains(variables.InsertVariables(sCompareOutputForSuccess)))
-                        return RunResult.SUCCESS;
-                }
+                // Examine the output: the text with priority first, then the other one.
+                // An empty compare string is contained in any output, so enabling a check with
+                // no text always matches.
+                if (successHasPriority && compareOutputForSuccess && output.Contains(variables.InsertVariables(sCompareOutputForSuccess)))
+                    return RunResult.SUCCESS;
+                if (compareOutputForFailure && output.Contains(variables.InsertVariables(sCompareOutputForFailure)))
+                    return RunResult.FAILED;
+                if (compareOutputForSuccess && output.Contains(variables.InsertVariables(sCompareOutputForSuccess)))
+                    return RunResult.SUCCESS;
             }
             catch(Exception e)
             {

@@ -179,8 +179,12 @@ namespace FirmwareBatchTools
 				if (textMode)
 				{
 					//convert value to data blocks
-					uint maxBytes = (uint)variables.Calculate(variables.InsertVariables(textMaxBytes));
-					byte fillByte = (byte)variables.Calculate(variables.InsertVariables(textFillByte));
+					uint maxBytes = 0;
+					byte fillByte = 0;
+					if (textMaxBytesEnabled || textFillByteEnabled)
+						maxBytes = (uint)variables.Calculate(variables.InsertVariables(textMaxBytes));
+					if (textFillByteEnabled)
+						fillByte = (byte)variables.Calculate(variables.InsertVariables(textFillByte));
 
 					byte[] text = Encoding.UTF8.GetBytes(valueToWrite);
 
