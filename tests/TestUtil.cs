@@ -18,7 +18,11 @@ namespace FirmwareBatchTools.Tests
 
         protected TempDirTest() { Directory.CreateDirectory(dir); }
 
-        public void Dispose() { Directory.Delete(dir, true); }
+        public void Dispose()
+        {
+            Logger.logTarget = null;
+            Directory.Delete(dir, true);
+        }
 
         protected string PathOf(string name) { return Path.Combine(dir, name); }
 

@@ -37,13 +37,12 @@ namespace FirmwareBatchTools
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 
-			// mainForm is still null here because it is only created below.
-			Logger.logTarget = mainForm;
 			Logger.LogDebugModules = "Main;frmMain";
 			Logger.LogTextModules  = "Main;frmMain";
 			
 			projectFile = new ProjectFile(settingsRoot);
 			mainForm = new frmMain();
+			Logger.logTarget = mainForm;
 			
 			// The first argument, if any, is a project file to load; a load failure ends the
 			// program.

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -38,6 +39,8 @@ namespace FirmwareBatchTools
 				// A direct cast, so a task of any other type throws InvalidCastException here
 				// rather than loading partially.
 				taskAddBlob = (TaskAddBlob)task;
+				tbStartAddress.Text = taskAddBlob.StartAddress;
+				hexEdit1.Data = taskAddBlob.Data;
 				return true;
 			}
 			return false;
@@ -50,11 +53,22 @@ namespace FirmwareBatchTools
 		{
 			if (taskAddBlob != null)
 			{
-				// The start address box and the hex editor are never read back here, so only what
-				// the task already holds is stored.
+				// Copies the start address box and the hex editor back before the task stores them.
+				taskAddBlob.StartAddress = tbStartAddress.Text;
+				taskAddBlob.Data = hexEdit1.Data;
 				return taskAddBlob.StoreSettings();
 			}
 			return false;
+		}
+
+		private void tbStartAddress_TextChanged(object sender, EventArgs e)
+		{
+			settingsChanged = true;
+		}
+
+		private void hexEdit1_DataChanged(object sender, EventArgs e)
+		{
+			settingsChanged = true;
 		}
 
 		/// <summary>
@@ -93,6 +107,7 @@ namespace FirmwareBatchTools
 			this.tbStartAddress.Size = new Size(100, 20);
 			this.tbStartAddress.TabIndex = 18;
 			this.tbStartAddress.Text = "0";
+			this.tbStartAddress.TextChanged += new EventHandler(this.tbStartAddress_TextChanged);
 			// 
 			// hexEdit1
 			// 
@@ -106,6 +121,7 @@ namespace FirmwareBatchTools
 			this.hexEdit1.Name = "hexEdit1";
 			this.hexEdit1.Size = new Size(400, 293);
 			this.hexEdit1.TabIndex = 19;
+			this.hexEdit1.DataChanged += new EventHandler(this.hexEdit1_DataChanged);
 			// 
 			// label2
 			// 
