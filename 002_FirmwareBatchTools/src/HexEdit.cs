@@ -133,10 +133,7 @@ namespace FirmwareBatchTools
 				return;
 			int digit = Convert.ToInt32(e.KeyChar.ToString(), 16);
 			if (cursor == data.Length)
-			{
 				Array.Resize(ref data, data.Length + 1);
-				data[cursor] = 0;
-			}
 			if (!lowNibble)
 				data[cursor] = (byte)((digit << 4) | (data[cursor] & 0x0F));
 			else
