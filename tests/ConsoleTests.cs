@@ -43,6 +43,28 @@ namespace FirmwareBatchTools.Tests
             Assert.False(System.IO.File.Exists(PathOf("out.bin")));
         }
 
+        [Fact]
+        public void ProjectOptionsAndSerialNumberLastFromRunToRun()
+        {
+            TaskSerialNumbering serial = (TaskSerialNumbering)Task.GetNewTask(Task.TaskTypes.SerialNumbering);
+            serial.Alias = "SN"; serial.SerialNumber = 5; serial.Increment = true;
+            ProjectFile projectFile = SaveProject("my.fwp", serial);
+            projectFile.CommandLineVariables = true;
+            projectFile.SaveProjectAfterRun = true;
+            projectFile.EnableLogTextSuccess = true;
+            projectFile.LogfileTextSuccess = "log_%LOT%.txt";
+            projectFile.LogTextSuccess = "%SN% %RUN% %TASKS%\n";
+            projectFile.LogConsoleOutput = true;
+            projectFile.LogConsoleFileName = "console.log";
+            Assert.True(projectFile.SaveSettings());
+
+            string output;
+            Assert.Equal(0, RunConsole(out output, "my.fwp", "%LOT%=A7"));
+            Assert.Equal(0, RunConsole(out output, "my.fwp", "%LOT%=A7"));
+            Assert.Equal("5 1 1\n6 1 1\n", System.IO.File.ReadAllText(PathOf("log_A7.txt")));
+            Assert.Contains("Serial Number = 6", System.IO.File.ReadAllText(PathOf("console.log")));
+        }
+
         [Theory]
         [InlineData(null)]
         [InlineData("command:unknown")]

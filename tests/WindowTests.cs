@@ -58,6 +58,25 @@ namespace FirmwareBatchTools.Tests
         }
 
         [Fact]
+        public void ProjectPageAppliesAndReverts()
+        {
+            ProjectFile projectFile = new ProjectFile("Root");
+            SettingsProject page = new SettingsProject();
+            page.LoadSettings(null, projectFile);
+            TextBox success = Find<TextBox>(page, "tbSuccessDisplay");
+
+            success.Text = "Passed %SN%";
+            Assert.True(page.SettingsChanged);
+            Assert.True(page.StoreSettings());
+            Assert.Equal("Passed %SN%", projectFile.DisplaySuccess);
+
+            success.Text = "Typed";
+            page.LoadSettings(null, projectFile);
+            Assert.Equal("Passed %SN%", success.Text);
+            Assert.False(page.SettingsChanged);
+        }
+
+        [Fact]
         public void AddBlobPageStoresTypedBytesAndStartAddress()
         {
             ProjectFile projectFile = new ProjectFile("Root");
