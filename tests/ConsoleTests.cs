@@ -8,7 +8,7 @@ namespace FirmwareBatchTools.Tests
 {
     public class ConsoleTests : TempDirTest
     {
-        static Task File(FileFormat.FileTypes fileType, string fileName, Task.TaskTypes taskType)
+        static Task FileTask(FileFormat.FileTypes fileType, string fileName, Task.TaskTypes taskType)
         {
             Task t = Task.GetNewTask(taskType);
             if (t is TaskFileInput) { ((TaskFileInput)t).FileType = fileType; ((TaskFileInput)t).FileName = fileName; }
@@ -19,28 +19,28 @@ namespace FirmwareBatchTools.Tests
         [Fact]
         public void RunsProjectFromHexToBinary()
         {
-            System.IO.File.WriteAllLines(PathOf("in.hex"), new[] { ":0401000001020304F1", ":00000001FF" });
+            File.WriteAllLines(PathOf("in.hex"), new[] { ":0401000001020304F1", ":00000001FF" });
             SaveProject("my.fwp",
-                File(FileFormat.FileTypes.IHEX_FILE, "in.hex", Task.TaskTypes.FileInput),
-                File(FileFormat.FileTypes.BIN_FILE, "out.bin", Task.TaskTypes.FileOutput));
+                FileTask(FileFormat.FileTypes.IHEX_FILE, "in.hex", Task.TaskTypes.FileInput),
+                FileTask(FileFormat.FileTypes.BIN_FILE, "out.bin", Task.TaskTypes.FileOutput));
 
             string output;
             Assert.Equal(0, RunConsole(out output, "my.fwp"));
             Assert.Contains("Success!", output);
-            Assert.Equal(new byte[] { 1, 2, 3, 4 }, System.IO.File.ReadAllBytes(PathOf("out.bin")));
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, File.ReadAllBytes(PathOf("out.bin")));
         }
 
         [Fact]
         public void FailedTaskShowsFailureAndExitsOne()
         {
             SaveProject("my.fwp",
-                File(FileFormat.FileTypes.IHEX_FILE, "missing.hex", Task.TaskTypes.FileInput),
-                File(FileFormat.FileTypes.BIN_FILE, "out.bin", Task.TaskTypes.FileOutput));
+                FileTask(FileFormat.FileTypes.IHEX_FILE, "missing.hex", Task.TaskTypes.FileInput),
+                FileTask(FileFormat.FileTypes.BIN_FILE, "out.bin", Task.TaskTypes.FileOutput));
 
             string output;
             Assert.Equal(1, RunConsole(out output, "my.fwp"));
             Assert.Contains("Failed!", output);
-            Assert.False(System.IO.File.Exists(PathOf("out.bin")));
+            Assert.False(File.Exists(PathOf("out.bin")));
         }
 
         [Fact]
@@ -61,8 +61,8 @@ namespace FirmwareBatchTools.Tests
             string output;
             Assert.Equal(0, RunConsole(out output, "my.fwp", "%LOT%=A7"));
             Assert.Equal(0, RunConsole(out output, "my.fwp", "%LOT%=A7"));
-            Assert.Equal("5 1 1\n6 1 1\n", System.IO.File.ReadAllText(PathOf("log_A7.txt")));
-            Assert.Contains("Serial Number = 6", System.IO.File.ReadAllText(PathOf("console.log")));
+            Assert.Equal("5 1 1\n6 1 1\n", File.ReadAllText(PathOf("log_A7.txt")));
+            Assert.Contains("Serial Number = 6", File.ReadAllText(PathOf("console.log")));
         }
 
         [Theory]
@@ -81,7 +81,7 @@ namespace FirmwareBatchTools.Tests
         /// </summary>
         int RegisterType(string extension)
         {
-            System.IO.File.WriteAllText(PathOf("app.exe"), "");
+            File.WriteAllText(PathOf("app.exe"), "");
             Dictionary<string, string> env = new Dictionary<string, string>();
             env["HOME"] = dir;
             env["LD_LIBRARY_PATH"] = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/Shell32"));
