@@ -24,6 +24,7 @@ namespace FirmwareBatchTools
 		/// Log lines written since the last GetCurrentLogContent call.
 		/// </summary>
 		string               logContent = "";
+		const string         ProjectFilter = "FirmwareBatchTools project (*.fwp)|*.fwp|All files (*.*)|*.*";
 		
 		private System.ComponentModel.IContainer components = null;
 		private Button       btnOpen;
@@ -90,7 +91,7 @@ namespace FirmwareBatchTools
 			if (FirmwareBatchGui.projectFile.FileName.Length == 0)
 			{
 				SaveFileDialog saveDlg = new SaveFileDialog();
-				saveDlg.Filter = "FirmwareBatchTools project (*.fwp)|*.fwp|All files (*.*)|*.*";
+				saveDlg.Filter = ProjectFilter;
 				saveDlg.DefaultExt = "fwp";
 				if (saveDlg.ShowDialog(this) != DialogResult.OK)
 					return false;
@@ -131,7 +132,7 @@ namespace FirmwareBatchTools
 		void btnOpen_Click(object sender, EventArgs e)
 		{
 			OpenFileDialog openDlg = new OpenFileDialog();
-			openDlg.Filter = "FirmwareBatchTools project (*.fwp)|*.fwp|All files (*.*)|*.*";
+			openDlg.Filter = ProjectFilter;
 			if (openDlg.ShowDialog(this) != DialogResult.OK)
 				return;
 			
