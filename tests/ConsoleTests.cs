@@ -65,6 +65,26 @@ namespace FirmwareBatchTools.Tests
             Assert.Contains("Serial Number = 6", File.ReadAllText(PathOf("console.log")));
         }
 
+        [Fact]
+        public void UnwritableLogFilesDoNotStopTheRun()
+        {
+            TaskSerialNumbering serial = (TaskSerialNumbering)Task.GetNewTask(Task.TaskTypes.SerialNumbering);
+            serial.Alias = "SN"; serial.SerialNumber = 5; serial.Increment = true;
+            ProjectFile projectFile = SaveProject("my.fwp", serial);
+            projectFile.SaveProjectAfterRun = true;
+            projectFile.EnableLogTextSuccess = true;
+            projectFile.LogfileTextSuccess = "missing/log.txt";
+            projectFile.LogConsoleOutput = true;
+            projectFile.LogConsoleFileName = "missing/console.log";
+            Assert.True(projectFile.SaveSettings());
+
+            string output;
+            Assert.Equal(0, RunConsole(out output, "my.fwp"));
+            Assert.Contains("Success!", output);
+            Assert.True(projectFile.LoadSettings(PathOf("my.fwp")));
+            Assert.Equal("6", projectFile.GetString("FirmwareBatchTools/Tasks/Task0/Serial.Number", "", false));
+        }
+
         [Theory]
         [InlineData(null)]
         [InlineData("command:unknown")]

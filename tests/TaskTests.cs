@@ -81,6 +81,16 @@ namespace FirmwareBatchTools.Tests
         }
 
         [Fact]
+        public void VariableLeadingBackToItselfIsLeftInPlace()
+        {
+            KeysValues variables = new KeysValues();
+            variables.StoreString("LOT", "A%LOT%");
+            variables.StoreString("SN", "%LOT%-%LOT%");
+
+            Assert.Equal("A%LOT%-A%LOT%", variables.InsertVariables("%SN%"));
+        }
+
+        [Fact]
         public void WriteVariableTextWithDefaultOptions()
         {
             KeysValues variables = new KeysValues();
@@ -89,6 +99,19 @@ namespace FirmwareBatchTools.Tests
 
             Assert.Equal(Task.RunResult.SUCCESS, Write("V", "0x10", true, 1).Run(variables, image));
             Assert.Equal(Bytes("AB"), image.ReadMemArea(0x10, 2));
+        }
+
+        [Fact]
+        public void WriteVariableFillWithoutByteLimitWritesLongerTextWhole()
+        {
+            KeysValues variables = new KeysValues();
+            variables.StoreString("V", "ABCD");
+            TaskWriteVariable t = Write("V", "0", true, 1);
+            t.TextFillByteEnabled = true; t.TextFillByte = "0"; t.TextMaxBytes = "2";
+            BinaryContainer image = new BinaryContainer();
+
+            Assert.Equal(Task.RunResult.SUCCESS, t.Run(variables, image));
+            Assert.Equal(Bytes("ABCD"), image.ReadMemArea(0, 4));
         }
 
         [Theory]
@@ -137,11 +160,41 @@ namespace FirmwareBatchTools.Tests
             t.MemoryStartAddressEnabled = true; t.MemoryStartAddress = "4";
             BinaryContainer image = new BinaryContainer();
 
-            Assert.Equal(Task.RunResult.SUCCESS, t.Run(new KeysValues(), image));
+            // Another program reading the file at the same time
+            using (File.OpenRead(PathOf("in.bin")))
+                Assert.Equal(Task.RunResult.SUCCESS, t.Run(new KeysValues(), image));
             Assert.Equal(4UL, image.Chunks.Single().Addr);
 
             t.InputOffsetEnabled = true; t.InputOffset = "1+";
             Assert.Equal(Task.RunResult.FAILED, t.Run(new KeysValues(), new BinaryContainer()));
+        }
+
+        [Fact]
+        public void MergedChunksStayApartFromTheirSource()
+        {
+            BinaryContainer source = new BinaryContainer();
+            source.AddBlob(new Blob(0x100, new byte[] { 1, 2 }));
+            BinaryContainer image = new BinaryContainer();
+            Assert.True(image.Merge(source));
+            image.AddBlob(new Blob(0x102, new byte[] { 3 }));
+            Assert.True(image.Shift(0x10));
+
+            Blob chunk = source.Chunks.Single();
+            Assert.Equal(0x100UL, chunk.Addr);
+            Assert.Equal(new byte[] { 1, 2 }, chunk.Data);
+            Assert.Equal(new byte[] { 0xFF, 0xFF }, chunk.GetPartialData(0x104, 2, 0xFF));
+        }
+
+        [Fact]
+        public void LogWithoutTargetIsKeptForTheConsoleLogFile()
+        {
+            Logger.logTarget = null;
+            Logger.Log(Logger.LogLevel.ERROR, "Test", "first");
+            Logger.Log(Logger.LogLevel.RAW, "Test", "raw");
+
+            string content = Logger.CurrentLogContent;
+            Assert.Contains("ERROR  Test  first\r\n", content);
+            Assert.EndsWith("\r\nraw\r\n", content);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace FirmwareBatchTools
 		{
 			try
 			{
-				using (FileStream input = new FileStream(fileName, FileMode.Open))
+				using (FileStream input = new FileStream(fileName, FileMode.Open, FileAccess.Read))
 	            {
 	                BinaryReader inReader = new BinaryReader(input);
 	

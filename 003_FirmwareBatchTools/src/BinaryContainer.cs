@@ -296,9 +296,9 @@ namespace FirmwareBatchTools
 			List<Blob> chunkList = inputContainer.Chunks;
 			for (int i = 0; i < chunkList.Count; i++) {
 				Blob chunk = chunkList.ElementAt(i);
-				// Blobs are passed by reference, so a merge can grow a Blob object that
-				// inputContainer still holds. The copy only protects the other container's list.
-				AddBlob(chunk);
+				// A new Blob is added, so merging into or shifting this container leaves the
+				// chunks of inputContainer as they are.
+				AddBlob(new Blob(chunk.Addr, chunk.Data));
 			}
 			
 			// Always returns true.

@@ -113,6 +113,9 @@ namespace FirmwareBatchTools
 			/* Offset in input image */
             if (addr < outputAddr)
                 copyoffinput = (uint)(outputAddr - addr);
+            // A request starting past the data copies nothing and is all fill bytes.
+            if (copyoffinput > data.Length)
+                copyoffinput = (uint)data.Length;
 			/* Actual number of bytes to copy */
 			// outputLength = remaining number of data bytes
 			copylength = outputLength - begin;

@@ -239,7 +239,7 @@ namespace FirmwareBatchTools
             String[] split = source.Split('%');
             String result = split[0];
             bool change = true;
-            Regex variableRegex = new Regex("[a-z]*[A-Z]*[0-9]*");
+            Regex variableRegex = new Regex("^[a-zA-Z0-9]+$");
 
             for (int i = 1; i < split.Length; ++i)
             {
@@ -268,11 +268,19 @@ namespace FirmwareBatchTools
                                 // shows the placeholder unchanged.
                                 result = result + "%" + split[i] + "%";
                             }
+                            else if (insertingIndexes.Contains(index))
+                            {
+                                Logger.Log(Logger.LogLevel.ERROR, loggingModule + ".InsertVariables", "Variable \"" + split[i] + "\" refers to itself!");
+                                result = result + "%" + split[i] + "%";
+                            }
                             else
                             {
                                 // Substituted values are expanded again, so a value may itself
-                                // contain placeholders.
+                                // contain placeholders, but none that leads back to a variable
+                                // being expanded.
+                                insertingIndexes.Add(index);
                                 result += InsertVariables(values.ElementAt<String>(index));
+                                insertingIndexes.Remove(index);
                             }
                         }
                         else
@@ -481,5 +489,9 @@ namespace FirmwareBatchTools
         /// </summary>
         protected List<String> keys = new List<String>();
         protected List<String> values = new List<String>();
+        /// <summary>
+        /// Indexes of the variables InsertVariables is expanding at the moment.
+        /// </summary>
+        private List<int> insertingIndexes = new List<int>();
     }
 }

@@ -116,6 +116,7 @@ namespace FirmwareBatchTools
                 	if (logTarget == null)
                 	{
 	                	Console.WriteLine(text);
+	                	currentLogContent += text + "\r\n";
                 	}
                 	else
                 	{
@@ -134,6 +135,7 @@ namespace FirmwareBatchTools
             if (logTarget == null)
             {
                 Console.WriteLine(currDateStr+"  "+level+"  "+module+"  "+text);
+                currentLogContent += currDateStr+"  "+level+"  "+module+"  "+text+"\r\n";
             }
             else
                 logTarget.WriteLogLine(currDateStr, level, module, text, (logLevel == LogLevel.ERROR) ? true : false);

@@ -100,9 +100,9 @@ namespace FirmwareBatchTools
                     fileOb.StartWindow = (UInt64)variables.Calculate(variables.InsertVariables(memoryStartAddress));
                 if (memoryEndAddressEnabled)
                     fileOb.EndWindow = (UInt64)variables.Calculate(variables.InsertVariables(memoryEndAddress));
-                // The cast to int truncates offsets beyond the 32-bit range.
+                // An offset beyond the 32-bit range fails the task instead of being truncated.
                 if (inputOffsetEnabled)
-                    offset = (int)variables.Calculate(variables.InsertVariables(inputOffset));
+                    offset = checked((int)variables.Calculate(variables.InsertVariables(inputOffset)));
             }
             catch (Exception e)
             {

@@ -259,8 +259,8 @@ namespace FirmwareBatchTools
                 }
                 catch (Exception e)
                 {
+                    // A log file that can't be written is reported, and the run goes on.
                     Logger.Log(Logger.LogLevel.ERROR, "TaskManager.RunTasks", e.Message);
-                    return false;
                 }
             }
             if (projectFile.EnableLogTextFailed && tasksResult == Task.RunResult.FAILED)
@@ -275,7 +275,6 @@ namespace FirmwareBatchTools
                 catch (Exception e)
                 {
                     Logger.Log(Logger.LogLevel.ERROR, "TaskManager.RunTasks", e.Message);
-                    return false;
                 }
             }
             // Let Tasks know that they are finished
@@ -302,7 +301,6 @@ namespace FirmwareBatchTools
                 catch (Exception e)
                 {
                     Logger.Log(Logger.LogLevel.ERROR, "TaskManager.RunTasks", e.Message);
-                    return false;
                 }
             }
 

@@ -62,17 +62,20 @@ namespace FirmwareBatchTools
                 // Variables are inserted twice so a variable whose value itself contains a
                 // placeholder is resolved too.
                 Logger.Log(Logger.LogLevel.INFO, "TaskRunExternal.Run", "Running: " + variables.InsertVariables(variables.InsertVariables(executable)) + " " + variables.InsertVariables(variables.InsertVariables(parameters)));
-                Process p = new Process();
-                p.StartInfo.FileName = variables.InsertVariables(variables.InsertVariables(executable));
-                p.StartInfo.Arguments = variables.InsertVariables(variables.InsertVariables(parameters));
-                p.StartInfo.UseShellExecute = false;
-                p.StartInfo.RedirectStandardOutput = true;
-                p.StartInfo.CreateNoWindow = true;
-                p.Start();
-                // Output is read fully before waiting for exit, so a tool that fills the output
-                // pipe cannot block while the task waits for it.
-                String output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
+                String output;
+                using (Process p = new Process())
+                {
+                    p.StartInfo.FileName = variables.InsertVariables(variables.InsertVariables(executable));
+                    p.StartInfo.Arguments = variables.InsertVariables(variables.InsertVariables(parameters));
+                    p.StartInfo.UseShellExecute = false;
+                    p.StartInfo.RedirectStandardOutput = true;
+                    p.StartInfo.CreateNoWindow = true;
+                    p.Start();
+                    // Output is read fully before waiting for exit, so a tool that fills the output
+                    // pipe cannot block while the task waits for it.
+                    output = p.StandardOutput.ReadToEnd();
+                    p.WaitForExit();
+                }
                 Logger.Log(Logger.LogLevel.RAW, "TaskRunExternal.Run", output);
 
                 // Examine the output: the text with priority first, then the other one.

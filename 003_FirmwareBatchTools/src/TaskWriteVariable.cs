@@ -200,8 +200,8 @@ namespace FirmwareBatchTools
 					{
 						// When the text is not longer than maxBytes, the buffer is padded to
 						// maxBytes. For example, "AB" with maxBytes=4 and fill 0xFF gives 41 42 FF
-						// FF.
-						buffer = new byte[maxBytes];
+						// FF. A longer text is written whole.
+						buffer = new byte[Math.Max(maxBytes, (uint)text.Length)];
 					}
 					else
 					{
