@@ -121,7 +121,7 @@ namespace FirmwareBatchTools.Tests
         {
             Assert.Equal(0, RegisterType(".fwp"));
             Assert.Equal("FwTools", RegistryValue("Software/Classes/.fwp", ""));
-            Assert.Equal("\"" + PathOf("app.exe") + "\" %1", RegistryValue("Software/Classes/FwTools/shell/open/command", ""));
+            Assert.Equal("\"" + PathOf("app.exe") + "\" \"%1\"", RegistryValue("Software/Classes/FwTools/shell/open/command", ""));
             Assert.Equal("FwTools", RegistryValue("Software/Microsoft/Windows/CurrentVersion/Explorer/FileExts/.fwp/UserChoice", "Progid"));
         }
 

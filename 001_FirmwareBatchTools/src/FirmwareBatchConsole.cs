@@ -145,18 +145,19 @@ namespace FirmwareBatchTools
                 stage = "shell.Value"; shell.SetValue("", "open");
 
                 stage = "openCmd"; RegistryKey openCmd = shell.CreateSubKey(@"open\command");
-                // The executable path is quoted so that paths with spaces survive, and %1 is
-                // replaced by the opened file.
-                stage = "openCmd.Value"; openCmd.SetValue("", "\"" + appExecutable + "\" %1");
+                // The executable path and %1, which is replaced by the opened file, are quoted so
+                // that paths with spaces survive.
+                stage = "openCmd.Value"; openCmd.SetValue("", "\"" + appExecutable + "\" \"%1\"");
 
                 stage = "editCmd"; RegistryKey editCmd = shell.CreateSubKey(@"edit\command");
-                stage = "editCmd.Value"; editCmd.SetValue("", "\"" + appExecutable + "\" %1");
+                stage = "editCmd.Value"; editCmd.SetValue("", "\"" + appExecutable + "\" \"%1\"");
 
                 stage = "appAssoc"; RegistryKey appAssoc = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\" + fileType);
                 // Writes the per-user Explorer choice so it points at appName. Without it, an
                 // existing UserChoice could keep sending this extension to another program.
                 stage = "uChoice"; RegistryKey uChoice = appAssoc.CreateSubKey(@"UserChoice");
                 stage = "uChoice.Value"; uChoice.SetValue("Progid", appName);
+                uChoice.Close(); appAssoc.Close(); editCmd.Close(); openCmd.Close(); shell.Close(); defIcon.Close(); appReg.Close(); fileReg.Close();
 
                 // 0x08000000 is SHCNE_ASSOCCHANGED. It tells the shell that associations changed,
                 // so icons and open actions refresh without a logoff.
