@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -99,6 +100,46 @@ namespace FirmwareBatchTools.Tests
             TaskAddBlob stored = (TaskAddBlob)reloaded.GetTask(0);
             Assert.Equal("0x200", stored.StartAddress);
             Assert.Equal(new byte[] { 0x0A, 0x1B, 0x20 }, stored.Data);
+        }
+
+        [Fact]
+        public void DeletingTheShownTaskLeavesTheNextTaskAsItWas()
+        {
+            FirmwareBatchGui.projectFile = new ProjectFile(FirmwareBatchGui.settingsRoot);
+            TaskManager taskManager = new TaskManager(FirmwareBatchGui.settingsRoot, FirmwareBatchGui.projectFile);
+            Assert.True(taskManager.AddTask(Task.GetNewTask(Task.TaskTypes.AddBlob)));
+            Assert.True(taskManager.AddTask(Task.GetNewTask(Task.TaskTypes.CalculateCRC)));
+            using (frmSettings settings = new frmSettings())
+            {
+                settings.Show();
+                TreeView tree = Find<TreeView>(settings, "taskList");
+                tree.SelectedNode = tree.Nodes[1];
+                tree.Nodes[1].ContextMenu.MenuItems[2].PerformClick();
+                Find<TextBox>(settings, "tbTitle").Text = "Edited";
+                Find<Button>(settings, "btnApplyPage").PerformClick();
+            }
+            TaskManager reloaded = new TaskManager(FirmwareBatchGui.settingsRoot, FirmwareBatchGui.projectFile);
+            Assert.True(reloaded.CreateTasks());
+            Assert.Equal(Task.TaskTypes.CalculateCRC, reloaded.TaskList.Single().TaskType);
+        }
+
+        [Fact]
+        public void WriteVariablePageTakesIntegerSizeFromItsList()
+        {
+            ProjectFile projectFile = new ProjectFile("Root");
+            Assert.True(new TaskManager("Root", projectFile).AddTask(Task.GetNewTask(Task.TaskTypes.WriteVariable)));
+            TaskManager taskManager = new TaskManager("Root", projectFile);
+            Assert.True(taskManager.CreateTasks());
+            TaskWriteVariable task = (TaskWriteVariable)taskManager.GetTask(0);
+            SettingsTaskWriteVariable page = new SettingsTaskWriteVariable();
+            page.LoadSettings(task, projectFile);
+
+            ComboBox size = Find<ComboBox>(page, "comboIntegerSize");
+            size.SelectedIndex = 2;
+            Assert.True(page.SettingsChanged);
+            size.Text = "";
+            Assert.True(page.StoreSettings());
+            Assert.Equal(4U, task.IntegerSize);
         }
     }
 }

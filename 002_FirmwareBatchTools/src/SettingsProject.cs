@@ -153,11 +153,13 @@ namespace FirmwareBatchTools
         /// </summary>
         private void btnBrowseLogfile_Click(object sender, EventArgs e)
         {
-            SaveFileDialog logfileDlg = new SaveFileDialog();
-            DialogResult result = logfileDlg.ShowDialog();
-            if (result == DialogResult.OK)
+            using (SaveFileDialog logfileDlg = new SaveFileDialog())
             {
-                this.tbLogfile.Text = logfileDlg.FileName;
+                DialogResult result = logfileDlg.ShowDialog();
+                if (result == DialogResult.OK)
+                {
+                    this.tbLogfile.Text = logfileDlg.FileName;
+                }
             }
         }
 
@@ -166,11 +168,13 @@ namespace FirmwareBatchTools
         /// </summary>
         private void btnBrowseLogfileTextSuccess_Click(object sender, EventArgs e)
         {
-            SaveFileDialog logfileDlg = new SaveFileDialog();
-            DialogResult result = logfileDlg.ShowDialog();
-            if (result == DialogResult.OK)
+            using (SaveFileDialog logfileDlg = new SaveFileDialog())
             {
-                this.txtLogfileTextSuccess.Text = logfileDlg.FileName;
+                DialogResult result = logfileDlg.ShowDialog();
+                if (result == DialogResult.OK)
+                {
+                    this.txtLogfileTextSuccess.Text = logfileDlg.FileName;
+                }
             }
         }
 
@@ -179,11 +183,13 @@ namespace FirmwareBatchTools
         /// </summary>
         private void btnBrowseLogfileTextFailed_Click(object sender, EventArgs e)
         {
-            SaveFileDialog logfileDlg = new SaveFileDialog();
-            DialogResult result = logfileDlg.ShowDialog();
-            if (result == DialogResult.OK)
+            using (SaveFileDialog logfileDlg = new SaveFileDialog())
             {
-                this.txtLogfileTextFailed.Text = logfileDlg.FileName;
+                DialogResult result = logfileDlg.ShowDialog();
+                if (result == DialogResult.OK)
+                {
+                    this.txtLogfileTextFailed.Text = logfileDlg.FileName;
+                }
             }
         }
 

@@ -113,14 +113,16 @@ namespace FirmwareBatchTools
 
         private void btnBrowseFileName_Click(object sender, EventArgs e)
         {
-            OpenFileDialog browseBinaryFileDialog = new OpenFileDialog();
-            DialogResult browseBinaryFileDialogResult = browseBinaryFileDialog.ShowDialog();
-
-            if (browseBinaryFileDialogResult == DialogResult.OK)
+            using (OpenFileDialog browseBinaryFileDialog = new OpenFileDialog())
             {
-                // Assigning Text fires txtFileName_TextChanged, which flags the change. Cancelling
-                // the dialog leaves the old name untouched.
-                txtFileName.Text = browseBinaryFileDialog.FileName;
+                DialogResult browseBinaryFileDialogResult = browseBinaryFileDialog.ShowDialog();
+
+                if (browseBinaryFileDialogResult == DialogResult.OK)
+                {
+                    // Assigning Text fires txtFileName_TextChanged, which flags the change. Cancelling
+                    // the dialog leaves the old name untouched.
+                    txtFileName.Text = browseBinaryFileDialog.FileName;
+                }
             }
         }
 

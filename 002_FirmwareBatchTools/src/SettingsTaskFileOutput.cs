@@ -33,8 +33,8 @@ namespace FirmwareBatchTools
         public SettingsTaskFileOutput()
         {
             InitializeComponent();
-            // Index 0 is not added to the list but is shown as the initial text, so the combo
-            // starts on the first file type while the list holds only the others.
+            // Index 0 is UNDEFINED, which fails the task when run, so the list holds only the real
+            // file types; UNDEFINED is just the initial text until a task is loaded.
             for (int i = 1; i < FileFormat.FileTypesString.Length; i++)
                 comboFileType.Items.Add(FileFormat.FileTypesString[i]);
             comboFileType.Text = FileFormat.FileTypesString[0];
@@ -179,11 +179,13 @@ namespace FirmwareBatchTools
         {
             // The chosen path only fills the text box; it reaches the task when settings are
             // stored.
-            SaveFileDialog fileDialog = new SaveFileDialog();
-            DialogResult result = fileDialog.ShowDialog();
-            if (result == System.Windows.Forms.DialogResult.OK)
+            using (SaveFileDialog fileDialog = new SaveFileDialog())
             {
-                txtFileName.Text = fileDialog.FileName;
+                DialogResult result = fileDialog.ShowDialog();
+                if (result == System.Windows.Forms.DialogResult.OK)
+                {
+                    txtFileName.Text = fileDialog.FileName;
+                }
             }
         }
 

@@ -101,11 +101,13 @@ namespace FirmwareBatchTools
 
         private void btnBrowseFileName_Click(object sender, EventArgs e)
         {
-            OpenFileDialog fileDialog = new OpenFileDialog();
-            DialogResult result = fileDialog.ShowDialog();
-            if (result == System.Windows.Forms.DialogResult.OK)
+            using (OpenFileDialog fileDialog = new OpenFileDialog())
             {
-                txtFileName.Text = fileDialog.FileName;
+                DialogResult result = fileDialog.ShowDialog();
+                if (result == System.Windows.Forms.DialogResult.OK)
+                {
+                    txtFileName.Text = fileDialog.FileName;
+                }
             }
         }
 

@@ -93,8 +93,7 @@ namespace FirmwareBatchTools
                 taskWriteVariable.TextMaxBytes = tbTextMaxBytes.Text;
                 taskWriteVariable.TextFillByteEnabled = chkTextFillByte.Checked;
                 taskWriteVariable.TextFillByte = comboTextFillByte.Text;
-                // Throws if the combo text is not a number. Typing into the combo is suppressed by
-                // comboIntegerSize_KeyPress.
+                // The combo is a drop-down list, so its text is always one of the sizes offered.
                 taskWriteVariable.IntegerSize = UInt32.Parse(comboIntegerSize.Text);
                 taskWriteVariable.IntegerBigEndian = optBigEndian.Checked;
                 return taskWriteVariable.StoreSettings();
@@ -366,6 +365,7 @@ namespace FirmwareBatchTools
             // 
             // comboIntegerSize
             // 
+            this.comboIntegerSize.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboIntegerSize.FormattingEnabled = true;
             this.comboIntegerSize.Location = new System.Drawing.Point(65, 0);
             this.comboIntegerSize.Name = "comboIntegerSize";
@@ -373,6 +373,7 @@ namespace FirmwareBatchTools
             this.comboIntegerSize.TabIndex = 3;
             this.comboIntegerSize.Text = "1";
             this.comboIntegerSize.TextChanged += new System.EventHandler(this.comboIntegerSize_TextChanged);
+            this.comboIntegerSize.SelectedIndexChanged += new System.EventHandler(this.comboIntegerSize_TextChanged);
             this.comboIntegerSize.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboIntegerSize_KeyPress);
             // 
             // label2

@@ -90,12 +90,14 @@ namespace FirmwareBatchTools
 		{
 			if (FirmwareBatchGui.projectFile.FileName.Length == 0)
 			{
-				SaveFileDialog saveDlg = new SaveFileDialog();
-				saveDlg.Filter = ProjectFilter;
-				saveDlg.DefaultExt = "fwp";
-				if (saveDlg.ShowDialog(this) != DialogResult.OK)
-					return false;
-				FirmwareBatchGui.projectFile.FileName = saveDlg.FileName;
+				using (SaveFileDialog saveDlg = new SaveFileDialog())
+				{
+					saveDlg.Filter = ProjectFilter;
+					saveDlg.DefaultExt = "fwp";
+					if (saveDlg.ShowDialog(this) != DialogResult.OK)
+						return false;
+					FirmwareBatchGui.projectFile.FileName = saveDlg.FileName;
+				}
 			}
 			
 			if (!FirmwareBatchGui.projectFile.SaveSettings())
@@ -131,16 +133,18 @@ namespace FirmwareBatchTools
 		
 		void btnOpen_Click(object sender, EventArgs e)
 		{
-			OpenFileDialog openDlg = new OpenFileDialog();
-			openDlg.Filter = ProjectFilter;
-			if (openDlg.ShowDialog(this) != DialogResult.OK)
-				return;
-			
-			// A file that can't be loaded leaves the old project in place.
-			if (!FirmwareBatchGui.projectFile.LoadSettings(openDlg.FileName))
+			using (OpenFileDialog openDlg = new OpenFileDialog())
 			{
-				MessageBox.Show("Error while loading project file " + openDlg.FileName);
-				return;
+				openDlg.Filter = ProjectFilter;
+				if (openDlg.ShowDialog(this) != DialogResult.OK)
+					return;
+				
+				// A file that can't be loaded leaves the old project in place.
+				if (!FirmwareBatchGui.projectFile.LoadSettings(openDlg.FileName))
+				{
+					MessageBox.Show("Error while loading project file " + openDlg.FileName);
+					return;
+				}
 			}
 			run = 0;
 			successRuns = 0;
@@ -154,8 +158,8 @@ namespace FirmwareBatchTools
 		
 		void btnSettings_Click(object sender, EventArgs e)
 		{
-			frmSettings settings = new frmSettings();
-			settings.ShowDialog(this);
+			using (frmSettings settings = new frmSettings())
+				settings.ShowDialog(this);
 			UpdateTitle();
 		}
 		

@@ -107,6 +107,14 @@ namespace FirmwareBatchTools
 			int index = taskNodeList.IndexOf(taskList.SelectedNode);
 			if (index > -1)
 			{
+				// The page of the task to delete gives way to the project page first, so no edit
+				// is stored into a task no longer in the list; Cancel keeps both.
+				if (taskManager.GetTask(index) == currentTask)
+				{
+					taskList.SelectedNode = projectNode;
+					if (currentNode != projectNode)
+						return;
+				}
 				taskManager.RemoveTask(index);
 				BuildTaskList();
 			}
@@ -414,6 +422,8 @@ namespace FirmwareBatchTools
 			}
 			// Runs even when currentPage is null; callers then set a new page.
 			pnlSettingsPage.Controls.Remove(currentPage);
+			if (currentPage != null)
+				currentPage.Dispose();
 			currentPage = null;
 			
 			return true;
