@@ -12,8 +12,8 @@ namespace FirmwareBatchTools
         {
             InitializeComponent();
 
-            // Starting at 1 leaves entry 0 out of the list. Line 23 still shows it as the initial
-            // text, so it appears in the box but cannot be picked again.
+            // Starting at 1 leaves entry 0 out of the list. The Text set below still shows it as the
+            // initial text, so it appears in the box but cannot be picked again.
             for (int i = 1; i < FileFormat.FileTypesString.Length; i++)
                 comboFileType.Items.Add(FileFormat.FileTypesString[i]);
 
@@ -25,7 +25,7 @@ namespace FirmwareBatchTools
             if (this.task != null)
             {
                 // The cast throws InvalidCastException if the task is not a TaskFileInput.
-                this.taskFileInput = (TaskFileInput)(this.task);
+                this.taskFileInput = (TaskFileInput)this.task;
 
                 // The FileType enum value indexes FileTypesString, so each enum number must match
                 // its array position. A FileType of 0 shows text that is not among the list items.
@@ -41,7 +41,6 @@ namespace FirmwareBatchTools
                     optStartAtAddress.Checked = true;
                 else
                     optStartAtFirstByte.Checked = true;
-                    // $ Otherwise check the first byte option.
 
                 tbWindowStart.Text = this.taskFileInput.MemoryStartAddress;
 
@@ -49,14 +48,12 @@ namespace FirmwareBatchTools
                     optEndAtAddress.Checked = true;
                 else
                     optEndAtLastByte.Checked = true;
-                    //  # Otherwise check the last byte option.
 
                 tbWindowEnd.Text = this.taskFileInput.MemoryEndAddress;
 
                 chkInputOffsetEnabled.Checked = this.taskFileInput.InputOffsetEnabled;
 
                 tbInputOffset.Text = this.taskFileInput.InputOffset;
-                    // # Configure the input offset.
 
                 return true;
             }
@@ -73,27 +70,22 @@ namespace FirmwareBatchTools
                 // The combo accepts typed text as well as list picks, so GetFileType receives
                 // whatever string is in the box.
                 this.taskFileInput.FileType = FileFormat.GetFileType(comboFileType.Text);
-                    // # Configure file type.
 
                 this.taskFileInput.FileName = txtFileName.Text;
 
                 // The address text is stored even when the mode is off, so a typed address
                 // survives switching to first byte and back.
                 this.taskFileInput.MemoryStartAddressEnabled = optStartAtAddress.Checked;
-                    // # Configure memory start address mode.
 
                 this.taskFileInput.MemoryStartAddress = tbWindowStart.Text;
 
                 this.taskFileInput.MemoryEndAddressEnabled = optEndAtAddress.Checked;
-                    // # Configure memory end address mode.
 
                 this.taskFileInput.MemoryEndAddress = tbWindowEnd.Text;
 
                 this.taskFileInput.InputOffsetEnabled = chkInputOffsetEnabled.Checked;
-                    // # Configure input offset mode.
 
                 this.taskFileInput.InputOffset = tbInputOffset.Text;
-                    // # Configure input offset.
 
                 return taskFileInput.StoreSettings();
             }
