@@ -35,9 +35,9 @@ namespace FirmwareBatchTools
                 // Refuse to run if this executable's version differs from the library's
                 // ProjectFile.VersionNumber, so a console and library from different builds are
                 // never mixed.
-                if (curAssem.GetName().Version.Equals(FirmwareBatchTools.ProjectFile.VersionNumber) == false)
+                if (curAssem.GetName().Version.Equals(ProjectFile.VersionNumber) == false)
                 {
-                    throw new Exception(curAssem.GetName().ToString() + "\ndiffers from DLL version (" + FirmwareBatchTools.ProjectFile.VersionNumber + ")! Please don't mix file versions!");
+                    throw new Exception(curAssem.GetName().ToString() + "\ndiffers from DLL version (" + ProjectFile.VersionNumber + ")! Please don't mix file versions!");
                 }
             }
             catch (Exception e)

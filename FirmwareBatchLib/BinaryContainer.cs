@@ -129,7 +129,7 @@ namespace FirmwareBatchTools
 					// A lower remainder exists. For chunk 0x100..0x120 and area 0x108..0x110, mem
 					// holds the 8 bytes from 0x100 to 0x107.
 					if (addr > chunkAddr) {
-						// Create new blob through the already allocated buffer of defcurr
+						// Create new blob through the already allocated buffer of tmp
 						mem = new byte[addr-chunkAddr];
 						Buffer.BlockCopy(tmp.Data, 0, mem, 0, mem.Length);
 						

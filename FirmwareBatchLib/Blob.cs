@@ -64,15 +64,15 @@ namespace FirmwareBatchTools
 				otherOffset = 0;
 			}
 			// The size covers both ranges from the lower start address to whichever end is higher.
-			byte[] other = new byte[addr + (uint)data.Length < input.Addr + (uint)input.Data.Length
-				? otherOffset + (uint)input.Data.Length
+			byte[] merged = new byte[addr + (uint)data.Length < input.Addr + input.Length
+				? otherOffset + input.Length
 				: resultOffset + (uint)data.Length];
-			Buffer.BlockCopy(data, 0, other, (int)resultOffset, data.Length);
+			Buffer.BlockCopy(data, 0, merged, (int)resultOffset, data.Length);
 			// The input is copied last, so where the ranges overlap the input bytes replace the
 			// existing ones.
-			Buffer.BlockCopy(input.Data, 0, other, (int)otherOffset, (int)input.Length);
+			Buffer.BlockCopy(input.Data, 0, merged, (int)otherOffset, (int)input.Length);
 			addr = newAddr;
-			data = other;
+			data = merged;
 			return true;
 		}
 		

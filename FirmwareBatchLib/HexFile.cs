@@ -82,7 +82,7 @@ namespace FirmwareBatchTools
 						}
 						
 						// convert text information to byte array
-	                    hexLine = ConvertToByteArray((line.Substring(1, line.Length - 1)));
+	                    hexLine = ConvertToByteArray(line.Substring(1, line.Length - 1));
 						
 						// Calculate checksum for record
 	                    checksum = 0;

@@ -138,7 +138,7 @@ namespace FirmwareBatchTools
                 currentLogContent += currDateStr+"  "+level+"  "+module+"  "+text+"\r\n";
             }
             else
-                logTarget.WriteLogLine(currDateStr, level, module, text, (logLevel == LogLevel.ERROR) ? true : false);
+                logTarget.WriteLogLine(currDateStr, level, module, text, logLevel == LogLevel.ERROR);
         }
     }
 }

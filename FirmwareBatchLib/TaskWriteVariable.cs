@@ -1,11 +1,6 @@
 using System;
 using System.Text;
 
-
-
-
-
-
 namespace FirmwareBatchTools
 {
 	/// <summary>
